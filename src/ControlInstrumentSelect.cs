@@ -383,6 +383,7 @@ namespace Agilent.ModularInstruments.Common.Sfp
         {
             // Cause the list to be refreshed
             listBoxInstrs.GetBindingExpression(ListBox.ItemsSourceProperty).UpdateTarget();
+            checkBoxSimulatation.GetBindingExpression(CheckBox.IsCheckedProperty).UpdateTarget();
             // ModuleList raises no change notification, so UpdateTarget above re-reads it. The
             // text box is emptied only when nothing remains selected afterwards.
             if (listBoxInstrs.SelectedItems.Count == 0)

@@ -72,5 +72,10 @@ namespace Agilent.ModularInstruments.Common.Sfp
 	    {
             get { return mChassisList; }
 	    }
+
+	    public List<Module> LogicalNames
+	    {
+            get { return mLogicalNameList; }
+	    }
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Windows;
 using Agilent.ModularInstruments.Common.Sfp;
 using Agilent.ModularInstruments.Common.Sfp.Properties;
@@ -160,6 +161,9 @@ namespace Agilent.ModularInstruments.Common.Sfp
             {
                 comboBoxUnits.Visibility = Visibility.Visible;
                 labelUnits.Visibility = Visibility.Hidden;
+                // The combo box read its bindings when DataContext was set; these properties raise
+                // no change notification, so the list and then the selection are read again.
+                comboBoxUnits.GetBindingExpression(System.Windows.Controls.ComboBox.ItemsSourceProperty).UpdateTarget();
                 foreach (UnitMultiplier u in theUnitList)
                 {
                     if (currentUnits == u)
@@ -168,6 +172,7 @@ namespace Agilent.ModularInstruments.Common.Sfp
                         found = true;
                     }
                 }
+                comboBoxUnits.GetBindingExpression(System.Windows.Controls.ComboBox.SelectedItemProperty).UpdateTarget();
                 if (found == false)
                 {
                     Debug.Print("NumberEditorDialog, setUnits(), Specified display units are not in units list");
