@@ -12,19 +12,19 @@ namespace Agilent.ModularInstruments.Common.Sfp.Tests
             string previous = Environment.GetEnvironmentVariable("INGOT_CHASSIS");
             try
             {
-                Environment.SetEnvironmentVariable("INGOT_CHASSIS", "PXI0::1::BACKPLANE=M9019A;PXI1::2::BACKPLANE=M9010A");
+                Environment.SetEnvironmentVariable("INGOT_CHASSIS", "PXI0::1::BACKPLANE=CH100A;PXI1::2::BACKPLANE=CH200A");
                 IngotDeviceFinder finder = new IngotDeviceFinder();
                 finder.Find(null, false);
 
                 Assert.Equal(new[] { "PXI0::1::BACKPLANE", "PXI1::2::BACKPLANE" }, finder.Modules.Select(m => m.ResourceName));
-                Assert.Equal(new[] { "M9019A", "M9010A" }, finder.Modules.Select(m => m.Model));
+                Assert.Equal(new[] { "CH100A", "CH200A" }, finder.Modules.Select(m => m.Model));
                 Assert.Equal(new[] { "PXI0::1::BACKPLANE", "PXI1::2::BACKPLANE" }, finder.Chassis);
 
-                Environment.SetEnvironmentVariable("INGOT_CHASSIS", "PXI3::0::BACKPLANE=M9005A");
+                Environment.SetEnvironmentVariable("INGOT_CHASSIS", "PXI3::0::BACKPLANE=CH300A");
                 finder.Find(null, false);
 
                 Assert.Equal(new[] { "PXI3::0::BACKPLANE" }, finder.Modules.Select(m => m.ResourceName));
-                Assert.Equal(new[] { "M9005A" }, finder.Modules.Select(m => m.Model));
+                Assert.Equal(new[] { "CH300A" }, finder.Modules.Select(m => m.Model));
                 Assert.Equal(new[] { "PXI3::0::BACKPLANE" }, finder.Chassis);
             }
             finally
