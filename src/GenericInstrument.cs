@@ -267,8 +267,9 @@ namespace Agilent.ModularInstruments.Common.Sfp
                     string newStr = string.Join(";", expandedAddress.ToArray());
                     string oldStr = string.Join(";", mCurrentAddr.ToArray());
                     // Picking the same real addresses and options again after startup counts as a
-                    // cancel, so a live session is not closed and reopened for nothing.
-                    if (!startup && !simulation && (newStr == oldStr) && (expandedOptions == mCurrentOptions))
+                    // cancel, so a live session is not closed and reopened for nothing. After a
+                    // failed open there is no live session, so the same pick retries the open.
+                    if (!startup && !simulation && (mConnectionStatus != STATUS_NOT_CONNECTED) && (newStr == oldStr) && (expandedOptions == mCurrentOptions))
                     {
                         cancelled = true;
                     }
