@@ -56,8 +56,9 @@ namespace Agilent.ModularInstruments.Common.Sfp
             textFieldInt.Max = max;
             setUnits(theUnitsList, units);
             // The cast truncates toward zero, so a base value that is not a whole multiple of the
-            // units loses its fraction. For example, 2500 Hz shown in kHz becomes 2.
-            currentIntValue = (int)(value / units.Multiplier);
+            // units loses its fraction. For example, 2500 Hz shown in kHz becomes 2. The value is
+            // shown in the units that setUnits selected, which doEnd converts back with.
+            currentIntValue = (int)(value / SelectedUnits.Multiplier);
             textFieldInt.SetValue(currentIntValue);
             textFieldInt.Focus();
             textFieldInt.firstChar(firstChars);
@@ -130,7 +131,7 @@ namespace Agilent.ModularInstruments.Common.Sfp
             textFieldDouble.Digits = digits;
 
             setUnits(theUnitsList, units);
-            currentDoubleValue = value / units.Multiplier;
+            currentDoubleValue = value / SelectedUnits.Multiplier;
             textFieldDouble.SetValue(currentDoubleValue);
             textFieldDouble.Focus();
             textFieldDouble.firstChar(firstChars);
@@ -156,7 +157,7 @@ namespace Agilent.ModularInstruments.Common.Sfp
             bool found = false;
 
             // With two or more choices the combo box is shown. If currentUnits is not in the list,
-            // the selection stays as it was and only a debug message is printed.
+            // the first entry is selected and a debug message is printed.
             if (theUnitList.Count > 1)
             {
                 comboBoxUnits.Visibility = Visibility.Visible;
@@ -171,6 +172,10 @@ namespace Agilent.ModularInstruments.Common.Sfp
                         SelectedUnits = u;
                         found = true;
                     }
+                }
+                if (found == false)
+                {
+                    SelectedUnits = theUnitList[0];
                 }
                 comboBoxUnits.GetBindingExpression(System.Windows.Controls.ComboBox.SelectedItemProperty).UpdateTarget();
                 if (found == false)
