@@ -449,17 +449,15 @@ namespace Agilent.ModularInstruments.Common.Sfp
             new CoerceValueCallback(ValueCoerceCallback)));
         public double Value
         {
-            // Writing the dependency property first lets coercion clamp it into [Min, Max], but
-            // the cached val and eventValueChanged still receive the uncoerced value. For example,
-            // with Max = 10, setting 15 stores 10 in the property while eventValueChanged reports
-            // 15.
-            set { SetValue(ValueProperty, value); if (val != value) { if (eventValueChanged != null) { eventValueChanged(value); } val = value; } }
+            // Writing the dependency property first lets coercion clamp it into [Min, Max], and
+            // the cached val and eventValueChanged receive the coerced value. For example, with
+            // Max = 10, setting 15 stores 10 in the property and eventValueChanged reports 10 once.
+            set { SetValue(ValueProperty, value); if (val != Value) { if (eventValueChanged != null) { eventValueChanged(Value); } val = Value; } }
             get { return (double)GetValue(ValueProperty); }
         }
         /// <summary>
-        /// This holds the last value passed to the Value setter. It is used only to suppress
-        /// duplicate eventValueChanged notifications, and it can differ from the coerced property
-        /// value.
+        /// This holds the last coerced value that the Value setter reported. It is used only to
+        /// suppress duplicate eventValueChanged notifications.
         /// </summary>
         private double val = 0;
         public event valueChanged eventValueChanged;
