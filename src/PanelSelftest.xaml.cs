@@ -79,9 +79,14 @@ namespace Agilent.ModularInstruments.Common.Sfp
             this.Cursor = System.Windows.Input.Cursors.Arrow;
 
 
-            // A nonzero result reads the instrument's error queue into 20-entry buffers. Only
-            // count entries are printed.
-            if (result != 0)
+            // A self test that threw shows its exception, not the previous run's result. A nonzero
+            // result reads the instrument's error queue into 20-entry buffers. Only count entries
+            // are printed.
+            if (e.Error != null)
+            {
+                theMessage = e.Error.Message;
+            }
+            else if (result != 0)
             {
                 int count = 0;
                 int[] errCode = new int[20];
