@@ -13,7 +13,7 @@ namespace Agilent.ModularInstruments.Common.Sfp
     /// </summary>
     public partial class DriverLog : DockPanel
     {
-        private String mCalls;
+        private String mCalls = "";
         private CommonInstrument mInstr;
         private String mTitle;
 
@@ -25,8 +25,7 @@ namespace Agilent.ModularInstruments.Common.Sfp
             mTitle = "Driver Call Log";
             try
             {
-                // If GetHistory throws, mCalls stays null and a later UpdateCallLog would throw on
-                // Length.
+                // If GetHistory throws, mCalls stays empty until the next Update.
                 mCalls = mInstr.GetHistory();
             } catch(Exception ex)
             {
@@ -109,9 +108,10 @@ namespace Agilent.ModularInstruments.Common.Sfp
 
         private void buttonClear_Click(object sender, RoutedEventArgs e)
         {
-            // Clears the driver's history as well as the view. mCalls keeps the old text, so
-            // Refresh or Save As afterwards still use the cleared calls.
+            // Clears the driver's history, the kept text and the view, so Refresh or Save As
+            // afterwards do not bring the cleared calls back.
             mInstr.ClearHistory();
+            mCalls = "";
             textBox1.Clear();
         }
 
