@@ -210,7 +210,7 @@ namespace Agilent.ModularInstruments.Common.Sfp
                 if (previousAddress.Length > 0)
                 {
                     // Restore settings from previous startup.
-                    foundDevices.Simulation = false;
+                    foundDevices.Simulation = previousSimulation;
                     foundDevices.IsCancelled = false;
                     string[] elements = previousAddress.Split(';');
                     for (int i = 0; i < elements.Length; i++)

@@ -83,8 +83,8 @@ namespace Agilent.ModularInstruments.Common.Sfp
 
         /// <summary>
         /// Connects once the window is shown, so that the connect dialog has its owner. A saved
-        /// simulation reopens through the connect dialog, because a saved address is always
-        /// opened for real.
+        /// simulation reopens through the connect dialog, because only the dialog gives the
+        /// models to simulate.
         /// </summary>
         private void WindowMain_ContentRendered(object sender, EventArgs e)
         {
