@@ -197,7 +197,7 @@ namespace Agilent.ModularInstruments.Common.Sfp
         /// </summary>
         private bool DoConnect(bool startup, string previousAddress, string previousOptions, bool previousSimulation)
         {
-            bool connectStartedSuccessfully = true;
+            bool connectStartedSuccessfully = false;
             bool cancelled = false;
             bool simulation = false;
             SelectedDevices foundDevices = new SelectedDevices();
