@@ -155,13 +155,13 @@ namespace Agilent.ModularInstruments.Common.Sfp
                     {
                         string itemName = moduleItem.ResourceName;
 
-                        // With several addresses, every match is added to the selection. With one,
-                        // the first match is selected and the loop stops. Each change raises
-                        // SelectionChanged, which rewrites the text box.
+                        // With several addresses and multi-select, every match is added to the
+                        // selection. Otherwise the first match is selected and the loop stops. Each
+                        // change raises SelectionChanged, which rewrites the text box.
                         if (currentAddr.Contains(itemName))
                         {
                             // Select the item
-                            if (numCurrAddr > 1)
+                            if (numCurrAddr > 1 && mAllowMultiSelect)
                             {
                                 listBoxInstrs.SelectedItems.Add(moduleItem);
                             }
