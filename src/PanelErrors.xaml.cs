@@ -58,7 +58,7 @@ namespace Agilent.ModularInstruments.Common.Sfp
 
             mTimer = new Timer();
             mTimer.Elapsed += new ElapsedEventHandler(mTimer_Elapsed);
-            mTimer.Interval = 2000;
+            mTimer.Interval = interval;
             mTimer.Enabled = true;
             mTimer.Start();
 
@@ -144,10 +144,14 @@ namespace Agilent.ModularInstruments.Common.Sfp
 
         private void DoClose()
         {
-            // GetWindow returns null when the panel is not hosted in a window.
+            // GetWindow returns null when the panel is not hosted in a window, and then there is
+            // nothing to close.
             Window win = Window.GetWindow(this);
 
-            win.Close();
+            if (win != null)
+            {
+                win.Close();
+            }
         }
 
         private void  DoClear()
