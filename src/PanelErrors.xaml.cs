@@ -31,6 +31,9 @@ namespace Agilent.ModularInstruments.Common.Sfp
         {
             InitializeComponent();
             this.DataContext = this;
+            // The timer runs only while the panel is shown, so a closed panel is let go.
+            Loaded += (sender, e) => mTimer.Start();
+            Unloaded += (sender, e) => mTimer.Stop();
             startTimer2(2000);
         }
 
@@ -38,6 +41,9 @@ namespace Agilent.ModularInstruments.Common.Sfp
         {
             InitializeComponent();
             this.DataContext = this;
+            // The timer runs only while the panel is shown, so a closed panel is let go.
+            Loaded += (sender, e) => mTimer.Start();
+            Unloaded += (sender, e) => mTimer.Stop();
             SetInstr(gInstr);
             startTimer2(2000);
         }
