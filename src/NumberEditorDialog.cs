@@ -73,29 +73,31 @@ namespace Agilent.ModularInstruments.Common.Sfp
         }
         /// <summary>
         /// Moves the top-left point up by 35 and pulls it back so that MinWidth and MinHeight fit
-        /// inside the virtual screen less a 20-unit margin, then clamps it at zero. The zero clamp
-        /// runs last, so on a screen smaller than the dialog the top-left edge stays visible.
+        /// inside the virtual screen less a 20-unit margin, then clamps it at the virtual screen's
+        /// left and top, which are negative when a monitor lies left of or above the primary one.
+        /// That clamp runs last, so on a screen smaller than the dialog the top-left edge stays
+        /// visible.
         /// </summary>
         public void CheckLocationOnScreen(ref Point location)
         {
             location.Y -= 35;
-            double y_val = (location.Y + this.MinHeight) - (SystemParameters.VirtualScreenHeight - 20);
+            double y_val = (location.Y + this.MinHeight) - (SystemParameters.VirtualScreenTop + SystemParameters.VirtualScreenHeight - 20);
             if (y_val > 0)
             {
                 location.Y -= y_val;
             }
-            double x_val = (location.X + this.MinWidth) - (SystemParameters.VirtualScreenWidth - 20);
+            double x_val = (location.X + this.MinWidth) - (SystemParameters.VirtualScreenLeft + SystemParameters.VirtualScreenWidth - 20);
             if (x_val > 0)
             {
                 location.X -= x_val;
             }
-            if (location.X < 0)
+            if (location.X < SystemParameters.VirtualScreenLeft)
             {
-                location.X = 0;
+                location.X = SystemParameters.VirtualScreenLeft;
             }
-            if (location.Y < 0)
+            if (location.Y < SystemParameters.VirtualScreenTop)
             {
-                location.Y = 0;
+                location.Y = SystemParameters.VirtualScreenTop;
             }
         }
         /// <summary>
