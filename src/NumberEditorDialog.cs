@@ -178,12 +178,9 @@ namespace Agilent.ModularInstruments.Common.Sfp
                 if (found == false)
                 {
                     SelectedUnits = theUnitList[0];
-                }
-                comboBoxUnits.GetBindingExpression(System.Windows.Controls.ComboBox.SelectedItemProperty).UpdateTarget();
-                if (found == false)
-                {
                     Debug.Print("NumberEditorDialog, setUnits(), Specified display units are not in units list");
                 }
+                comboBoxUnits.GetBindingExpression(System.Windows.Controls.ComboBox.SelectedItemProperty).UpdateTarget();
             }
             else
             {
