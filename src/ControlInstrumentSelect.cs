@@ -13,7 +13,7 @@ namespace Agilent.ModularInstruments.Common.Sfp
     /// </summary>
     public partial class ControlInstrumentSelect : BaseDialog
     {
-        IngotDeviceFinder mUsbFinder;
+        IngotDeviceFinder mIngotFinder;
         DeviceFinder mInstrFinder;
         SelectedDevices mUserSelectedDevices = new SelectedDevices();
         List<Module> mAllModules = new List<Module>();
@@ -94,19 +94,19 @@ namespace Agilent.ModularInstruments.Common.Sfp
             }
             try
             {
-                mUsbFinder = new IngotDeviceFinder();
-                mUsbFinder.Find(models, false);
+                mIngotFinder = new IngotDeviceFinder();
+                mIngotFinder.Find(models, false);
 
-                mAllModules = mUsbFinder.Modules;
-                mAllLogicalNames = mUsbFinder.LogicalNames;
+                mAllModules = mIngotFinder.Modules;
+                mAllLogicalNames = mIngotFinder.LogicalNames;
                 // Determine if this is an instrument (current address is not a chassis or mainframe)
                 int numCurrAddr = currentAddr.Count;
 
                 if (numCurrAddr == 1)
                 {
-                    foreach (Module figure in mAllLogicalNames)
+                    foreach (Module logicalName in mAllLogicalNames)
                     {
-                        if (figure.ResourceName.Equals(currentAddr[0], StringComparison.InvariantCultureIgnoreCase))
+                        if (logicalName.ResourceName.Equals(currentAddr[0], StringComparison.InvariantCultureIgnoreCase))
                         {
                             break;
                         }
@@ -365,10 +365,10 @@ namespace Agilent.ModularInstruments.Common.Sfp
                     // Logical instruments are listed ahead of modules.
                     if (mSelectionStyle == SelectionStyleEnum.Modules_and_Instruments)
                     {
-                        List<Module> moduleListTemp2 = new List<Module>();
-                        moduleListTemp2.AddRange(mAllLogicalNames);
-                        moduleListTemp2.AddRange(moduleList);
-                        return moduleListTemp2;
+                        List<Module> logicalNamesAndModules = new List<Module>();
+                        logicalNamesAndModules.AddRange(mAllLogicalNames);
+                        logicalNamesAndModules.AddRange(moduleList);
+                        return logicalNamesAndModules;
                     }
                     else
                     {
@@ -383,7 +383,7 @@ namespace Agilent.ModularInstruments.Common.Sfp
         {
             // Cause the list to be refreshed
             listBoxInstrs.GetBindingExpression(ListBox.ItemsSourceProperty).UpdateTarget();
-            checkBoxSimulatation.GetBindingExpression(CheckBox.IsCheckedProperty).UpdateTarget();
+            checkBoxSimulation.GetBindingExpression(CheckBox.IsCheckedProperty).UpdateTarget();
             // ModuleList raises no change notification, so UpdateTarget above re-reads it. The
             // text box is emptied only when nothing remains selected afterwards.
             if (listBoxInstrs.SelectedItems.Count == 0)
