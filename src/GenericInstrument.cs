@@ -83,12 +83,12 @@ namespace Agilent.ModularInstruments.Common.Sfp
             string visaLibrary = "";
             string[] libraryArray = AbsIO.Libraries;
             string strLibrary = "VISA=";
-            char[] splitter1 = { ';', ',', ':' };
+            char[] separators = { ';', ',', ':' };
             if (options.Length > 0)
             {
                 // Options are upper-cased and split on ';', ',' and ':', so "visa=abc;x" gives the
                 // tokens "VISA=ABC" and "X".
-                string[] ops = options.ToUpper().Split(splitter1);
+                string[] ops = options.ToUpper().Split(separators);
                 for (int i = 0; i < ops.Length; i++)
                 {
                     // If several tokens carry "VISA=", the last one wins.
@@ -297,13 +297,10 @@ namespace Agilent.ModularInstruments.Common.Sfp
                             mCurrentAddr = expandedAddress;
                             mCurrentOptions = expandedOptions;
                             mCurrentSimulation = expandedSimulation;
-                            List<string> tempAddr = new List<string>(mCurrentAddr);
-                            List<string> modelOUT = new List<string>();
 
-                            modelOUT = foundDevices.Model;
                             mInstr.SlotNo = foundDevices.SlotNo; // for Display function to know it's which slot
                             Exception ex;
-                            connectStartedSuccessfully = mInstr.Open(tempAddr.ToArray(), simulation, modelOUT.ToArray(), 
+                            connectStartedSuccessfully = mInstr.Open(mCurrentAddr.ToArray(), simulation, foundDevices.Model.ToArray(), 
                                                             mCurrentOptions, out ex);
                             if (!connectStartedSuccessfully)
                             {
