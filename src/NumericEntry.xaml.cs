@@ -471,7 +471,7 @@ namespace Agilent.ModularInstruments.Common.Sfp
             {
                 // The text box is reformatted from the coerced value, so the displayed text always
                 // lies within [Min, Max] even when the caller asked for more.
-                numEntry.mEntryTextBox.FormatEntry((double)nValue);
+                numEntry.mEntryTextBox.FormatEntry(nValue);
                 // Reentering the Value setter from the change callback stores the same value
                 // again, so WPF raises no second change callback. The setter still fires
                 // eventValueChanged when the cached val differs, so programmatic and bound changes
