@@ -81,15 +81,15 @@ namespace Agilent.ModularInstruments.Common.Sfp
         public void CheckLocationOnScreen(ref Point location)
         {
             location.Y -= 35;
-            double y_val = (location.Y + this.MinHeight) - (SystemParameters.VirtualScreenTop + SystemParameters.VirtualScreenHeight - 20);
-            if (y_val > 0)
+            double bottomOverflow = (location.Y + this.MinHeight) - (SystemParameters.VirtualScreenTop + SystemParameters.VirtualScreenHeight - 20);
+            if (bottomOverflow > 0)
             {
-                location.Y -= y_val;
+                location.Y -= bottomOverflow;
             }
-            double x_val = (location.X + this.MinWidth) - (SystemParameters.VirtualScreenLeft + SystemParameters.VirtualScreenWidth - 20);
-            if (x_val > 0)
+            double rightOverflow = (location.X + this.MinWidth) - (SystemParameters.VirtualScreenLeft + SystemParameters.VirtualScreenWidth - 20);
+            if (rightOverflow > 0)
             {
-                location.X -= x_val;
+                location.X -= rightOverflow;
             }
             if (location.X < SystemParameters.VirtualScreenLeft)
             {
@@ -254,11 +254,11 @@ namespace Agilent.ModularInstruments.Common.Sfp
                             {
                                 // The limits are shown in the selected units. For example, Max
                                 // 6000000000 in GHz shows 6.
-                                errorMessage = Agilent.ModularInstruments.Common.Sfp.Properties.Resources.TextEditorValueOutOfRange + " (" + textFieldInt.Min / multiplier + ":" + textFieldInt.Max / multiplier + " " + SelectedUnits.DisplayUnits + ")";
+                                errorMessage = Sfp.Properties.Resources.TextEditorValueOutOfRange + " (" + textFieldInt.Min / multiplier + ":" + textFieldInt.Max / multiplier + " " + SelectedUnits.DisplayUnits + ")";
                             }
                             catch
                             {
-                                errorMessage = Agilent.ModularInstruments.Common.Sfp.Properties.Resources.TextEditorValueOutOfRange;
+                                errorMessage = Sfp.Properties.Resources.TextEditorValueOutOfRange;
                             }
                             labelError.Content = errorMessage;
                             validData = false;
@@ -286,11 +286,11 @@ namespace Agilent.ModularInstruments.Common.Sfp
 
                             try
                             {
-                                errorMessage = Agilent.ModularInstruments.Common.Sfp.Properties.Resources.TextEditorValueOutOfRange + " (" + textFieldDouble.Min / multiplier + ":" + textFieldDouble.Max / multiplier + " " + SelectedUnits.DisplayUnits + ")";
+                                errorMessage = Sfp.Properties.Resources.TextEditorValueOutOfRange + " (" + textFieldDouble.Min / multiplier + ":" + textFieldDouble.Max / multiplier + " " + SelectedUnits.DisplayUnits + ")";
                             }
                             catch
                             {
-                                errorMessage = Agilent.ModularInstruments.Common.Sfp.Properties.Resources.TextEditorValueOutOfRange;
+                                errorMessage = Sfp.Properties.Resources.TextEditorValueOutOfRange;
                             }
                             labelError.Content = errorMessage;
                             validData = false;
