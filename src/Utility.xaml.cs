@@ -4,7 +4,7 @@ using System.Windows.Controls;
 namespace Agilent.ModularInstruments.Common.Sfp
 {
     /// <summary>
-    /// Interaction logic for UtilityDialog.xaml
+    /// Interaction logic for Utility.xaml
     /// </summary>
     public partial class Utility : BaseDialog
     {
